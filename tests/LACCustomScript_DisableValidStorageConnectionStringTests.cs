@@ -67,5 +67,56 @@ namespace Tests
             Assert.Equal(new[] { Info + " - not found." }, Run());
             Assert.Equal(NoYes.Yes, SysFlighting.Rows.Single().Enabled);
         }
+
+        private static void Wrap(string name, Args args)
+        {
+            Console.WriteLine(name + ">");
+            LACCustomScript_DisableValidStorageConnectionStringCoCHelper.mainNext(null, args);
+            Console.WriteLine("<" + name);
+        }
+
+        [Fact]
+        public void MainRunsEachChainOfCommandWrapperOnceInOrder()
+        {
+            _mainImplDelegate[] wrappers = { args => Wrap("outer", args), args => Wrap("inner", args) };
+            LACCustomScript_DisableValidStorageConnectionStringCoCHelper.mainList.AddRange(wrappers);
+            try
+            {
+                Assert.Equal(new[] { "outer>", "inner>", Info + " - not found.", "<inner", "<outer" }, Run());
+                Assert.Null(DisableValidStorageConnectionString_StackHelper());
+            }
+            finally
+            {
+                LACCustomScript_DisableValidStorageConnectionStringCoCHelper.mainList.RemoveAll(wrappers.Contains);
+            }
+        }
+
+        [Fact]
+        public void MainHandsThePreHandlersArgsToThePostHandler()
+        {
+            Args replacement = new Args();
+            XppPrePostArgs seen = null;
+            _PPDdispatchS0d29c37c36bc4d47875f702bdda15a79_main = ppArgs =>
+            {
+                Console.WriteLine("pre");
+                ppArgs.setArg("_args", replacement);
+            };
+            _PPDdispatchS67d4edbfc13049a8b4fec747883cc119_main = ppArgs =>
+            {
+                Console.WriteLine("post");
+                seen = ppArgs;
+            };
+            try
+            {
+                Assert.Equal(new[] { "pre", Info + " - not found.", "post" }, Run());
+                Assert.Same(replacement, seen.getArg("_args"));
+                Assert.Equal(XppEventHandlerCalledWhen.Post, seen.CalledWhen);
+            }
+            finally
+            {
+                _PPDdispatchS0d29c37c36bc4d47875f702bdda15a79_main = null;
+                _PPDdispatchS67d4edbfc13049a8b4fec747883cc119_main = null;
+            }
+        }
     }
 }
