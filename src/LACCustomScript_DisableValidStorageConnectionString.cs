@@ -19,7 +19,7 @@ namespace Dynamics.AX.Application
             public static void mainNext(LACCustomScript_DisableValidStorageConnectionString instance, Args _args)
             {
 
-                System.Collections.Generic.Stack<int> mainIndexStack = DisableValidStorageConnectionString_StackHelper();
+                System.Collections.Generic.Stack<int> mainIndexStack = getMainIndexStack();
 
                 if (mainIndexStack != null && mainList != null && mainIndexStack.Count > 0)
                 {
@@ -48,21 +48,21 @@ namespace Dynamics.AX.Application
         {
             if(LACCustomScript_DisableValidStorageConnectionStringCoCHelper.mainList.Count > 0)
             {
-                if (DisableValidStorageConnectionString_StackHelper() == null)
+                if (getMainIndexStack() == null)
                 {
-                    LACCustomScript_DisableValidStorageConnectionString_StackHelper(new System.Collections.Generic.Stack<int>());
+                    setMainIndexStack(new System.Collections.Generic.Stack<int>());
                 }
-                DisableValidStorageConnectionString_StackHelper().Push(0);
+                getMainIndexStack().Push(0);
                 try
                 {
                     LACCustomScript_DisableValidStorageConnectionStringCoCHelper.mainNext(null, _args);
                 }
                 finally
                 {
-                    DisableValidStorageConnectionString_StackHelper().Pop();
-                    if (DisableValidStorageConnectionString_StackHelper().Count <= 0)
+                    getMainIndexStack().Pop();
+                    if (getMainIndexStack().Count <= 0)
                     {
-                        LACCustomScript_DisableValidStorageConnectionString_StackHelper(null);
+                        setMainIndexStack(null);
                     }
                 }
                 
@@ -189,11 +189,11 @@ namespace Dynamics.AX.Application
             }
         }
 
-        public static System.Collections.Generic.Stack<int> DisableValidStorageConnectionString_StackHelper()
+        public static System.Collections.Generic.Stack<int> getMainIndexStack()
         {
             return (System.Collections.Generic.Stack<int>) XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey((long)typeof(LACCustomScript_DisableValidStorageConnectionString).TypeHandle.Value, 1));
         }
-        public static void LACCustomScript_DisableValidStorageConnectionString_StackHelper(System.Collections.Generic.Stack<int> _value)
+        public static void setMainIndexStack(System.Collections.Generic.Stack<int> _value)
         {
             XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey((long)typeof(LACCustomScript_DisableValidStorageConnectionString).TypeHandle.Value, 1), _value);
         }

@@ -83,7 +83,7 @@ namespace Tests
             try
             {
                 Assert.Equal(new[] { "outer>", "inner>", Info + " - not found.", "<inner", "<outer" }, Run());
-                Assert.Null(DisableValidStorageConnectionString_StackHelper());
+                Assert.Null(getMainIndexStack());
             }
             finally
             {
