@@ -191,11 +191,11 @@ namespace Dynamics.AX.Application
 
         public static System.Collections.Generic.Stack<int> getMainIndexStack()
         {
-            return (System.Collections.Generic.Stack<int>) XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey((long)typeof(LACCustomScript_DisableValidStorageConnectionString).TypeHandle.Value, 1));
+            return (System.Collections.Generic.Stack<int>) XppSessionStaticVariableHelper.GetObjectInSession(XppSessionStaticVariableHelper.GetKey(typeof(LACCustomScript_DisableValidStorageConnectionString).TypeHandle.Value, 1));
         }
         public static void setMainIndexStack(System.Collections.Generic.Stack<int> _value)
         {
-            XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey((long)typeof(LACCustomScript_DisableValidStorageConnectionString).TypeHandle.Value, 1), _value);
+            XppSessionStaticVariableHelper.SetObjectInSession(XppSessionStaticVariableHelper.GetKey(typeof(LACCustomScript_DisableValidStorageConnectionString).TypeHandle.Value, 1), _value);
         }
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         static public readonly int __k_LACCustomScript_DisableValidStorageConnectionStringId;
